@@ -33,7 +33,7 @@ public static class Program
         Print(13, seek.summaryInfo + ": " + status + " after " + frames + " frames, fish at " + player.transform.position);
 
         AdsManager.ShowInsertAds(AdsManager.EInserType.GameOverClickRetry, () => Print(1, "interstitial closed"));
-        AdsManager.ShowInsertAds(AdsManager.EInserType.GameOverClickRetry, () => Print(1, "never: in the cooldown"));
+        AdsManager.ShowInsertAds(AdsManager.EInserType.GameOverClickRetry, () => Print(1, "in the cooldown no ad is shown; close handler run at once"));
 
         DataBindExample bind = new GameObject("DataBind").AddComponent<DataBindExample>();
         bind.myFloat = 2.5f;

@@ -94,9 +94,13 @@ public class AdsManager : MonoBehaviour
     public static void ShowInsertAds(EInserType type, Action onInsertClose=null)
     {
         // With no-ads bought, this returns before the type or close handler are recorded and
-        // before any event is tracked.
+        // before any event is tracked. When no ad is shown, the close handler runs at once.
         if (GameData.GetNoAds())
         {
+            if (onInsertClose != null)
+            {
+                onInsertClose();
+            }
             return;
         }
         m_InsertType = type;
@@ -107,11 +111,21 @@ public class AdsManager : MonoBehaviour
         if (Time.realtimeSinceStartup - Time_Last_InsertAds < ADS_CD_INSERT)
         {
             RenveVanHelper.TrackADS(EAdsType.interstitial.ToString(), (int)EActionType.Fail, (int)m_InsertType, RenveVanHelper.ADS_FAILED.Cooldown);
+            InsertCloseHandle = null;
+            if (onInsertClose != null)
+            {
+                onInsertClose();
+            }
             return;
         }
         if(Application.internetReachability == NetworkReachability.NotReachable)////没有网络连接
         {
             RenveVanHelper.TrackADS(EAdsType.interstitial.ToString(), (int)EActionType.Fail, (int)m_InsertType, RenveVanHelper.ADS_FAILED.NetworkNotReachable);
+            InsertCloseHandle = null;
+            if (onInsertClose != null)
+            {
+                onInsertClose();
+            }
             return;
         }
         Debug.Log("$$$$$===ShowInsertAds= " + m_InsertType + "===" + Time.realtimeSinceStartup+"==Time_Last_InsertAds="+ Time_Last_InsertAds);

@@ -45,20 +45,28 @@ public class AdsManagerTests
     }
 
     [Fact]
-    public void ShowInsertAds_StopsForNoAdsThenCooldownThenOffline()
+    public void ShowInsertAds_StopsForNoAdsThenCooldownThenOffline_AndRunsTheCloseHandler()
     {
+        int closed = 0;
         GameData.SetNoAds(true);
-        Assert.Equal(string.Empty, Output.Of(() => AdsManager.ShowInsertAds(AdsManager.EInserType.GameOverClickRetry)));
+        Assert.Equal(string.Empty, Output.Of(() => AdsManager.ShowInsertAds(AdsManager.EInserType.GameOverClickRetry, () => closed++)));
+        Assert.Equal(1, closed);
 
         GameData.SetNoAds(false);
         Application.internetReachability = NetworkReachability.NotReachable;
         AdsManager.Time_Last_InsertAds = Time.realtimeSinceStartup;
-        Assert.Contains("failed=Cooldown", Output.Of(() => AdsManager.ShowInsertAds(AdsManager.EInserType.GameOverClickRetry)));
+        Assert.Contains("failed=Cooldown", Output.Of(() => AdsManager.ShowInsertAds(AdsManager.EInserType.GameOverClickRetry, () => closed++)));
+        Assert.Equal(2, closed);
 
         AdsManager.Time_Last_InsertAds = -100;
-        string log = Output.Of(() => AdsManager.ShowInsertAds(AdsManager.EInserType.GameOverClickRetry));
+        string log = Output.Of(() => AdsManager.ShowInsertAds(AdsManager.EInserType.GameOverClickRetry, () => closed++));
         Assert.Contains("failed=NetworkNotReachable", log);
         Assert.DoesNotContain("[WJUtils]", log);
+        Assert.Equal(3, closed);
+
+        // A later interstitial's close does not run a handler that was already called.
+        Output.Of(() => WJUtils.onInterstitialStop());
+        Assert.Equal(3, closed);
     }
 
     [Fact]
