@@ -38,11 +38,7 @@ public class ShopSkinItem : MonoBehaviour {
             if (SkinManager.Instance.CheckOwnSkin(m_Config)) {
                 bool use = GameData.GetSkinUse() == m_Config.Key;
 
-                // When the skin is not in use, this also writes m_UnuseBG into Im_BG.sprite, and
-                // that sprite is the result.
-                Sprite bgSprite = use ? m_SpriteBG[1] : Im_BG.sprite = m_UnuseBG;
-
-                Im_BG.sprite = bgSprite;
+                Im_BG.sprite = use ? m_SpriteBG[1] : m_UnuseBG;
                 Label_State.text = LocalizationSetting.Instance.GetString(use ? "2062" : "2063");
                 Im_Tick.gameObject.SetActive(use);
             }
