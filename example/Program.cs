@@ -30,10 +30,10 @@ public static class Program
             RunFrame(player.gameObject);
             frames++;
         }
-        Print(13, seek.summaryInfo + ": " + status + " after " + frames + " frames, fish at " + player.transform.position);
+        Print("FishSeek", seek.summaryInfo + ": " + status + " after " + frames + " frames, fish at " + player.transform.position);
 
-        AdsManager.ShowInsertAds(AdsManager.EInserType.GameOverClickRetry, () => Print(1, "interstitial closed"));
-        AdsManager.ShowInsertAds(AdsManager.EInserType.GameOverClickRetry, () => Print(1, "in the cooldown no ad is shown; close handler run at once"));
+        AdsManager.ShowInsertAds(AdsManager.EInserType.GameOverClickRetry, () => Print("Interstitial", "interstitial closed"));
+        AdsManager.ShowInsertAds(AdsManager.EInserType.GameOverClickRetry, () => Print("Interstitial", "in the cooldown no ad is shown; close handler run at once"));
 
         DataBindExample bind = new GameObject("DataBind").AddComponent<DataBindExample>();
         bind.myFloat = 2.5f;
@@ -43,67 +43,67 @@ public static class Program
             RunFrame(bind.gameObject);
             frames++;
         }
-        Print(14, "WaitAction(1) succeeded after " + frames + " running frames");
+        Print("DataBind", "WaitAction(1) succeeded after " + frames + " running frames");
 
         AdsManager.ShowAdsOnSceneLoaded = true;
         SceneManager.LoadScene("Game");
-        Print(2, "after the scene load ShowAdsOnSceneLoaded is " + AdsManager.ShowAdsOnSceneLoaded);
+        Print("Scene load", "after the scene load ShowAdsOnSceneLoaded is " + AdsManager.ShowAdsOnSceneLoaded);
 
         Application.internetReachability = NetworkReachability.NotReachable;
-        bool played = AdsManager.ShowRewardAds(AdsManager.ERewardVideoType.ShopCoin, unlock => Print(3, "never: offline"), () => Print(3, "message box open"), () => Print(3, "message box closed"));
+        bool played = AdsManager.ShowRewardAds(AdsManager.ERewardVideoType.ShopCoin, unlock => Print("Rewarded video", "never: offline"), () => Print("Rewarded video", "message box open"), () => Print("Rewarded video", "message box closed"));
         UIManager.Instance.OpenWindow<UIMessageBox>(EUIName.MessageBox, win => win.ButtonEvent_Close());
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        Print(3, "offline video played: " + played);
-        played = AdsManager.ShowRewardAds(AdsManager.ERewardVideoType.ShopCoin, unlock => Print(3, "video closed, unlocked: " + unlock), null, null);
-        Print(3, "online video played: " + played);
+        Print("Rewarded video", "offline video played: " + played);
+        played = AdsManager.ShowRewardAds(AdsManager.ERewardVideoType.ShopCoin, unlock => Print("Rewarded video", "video closed, unlocked: " + unlock), null, null);
+        Print("Rewarded video", "online video played: " + played);
 
         for (int action = 1; action <= 4; action++)
         {
             WJUtils.onAdsClick(action);
         }
-        Print(4, "clicks 1 to 4 sent");
+        Print("Ad clicks", "clicks 1 to 4 sent");
 
         GameData.SetGDPR_EUUser(1);
         GameData.SetGDPR_Analytics(false);
         GameData.SetGDPR_ADS(true);
         GameData.InitGDPRState();
-        Print(5, "EU user " + GameData.GetGDPR_EUUser() + ", analytics " + GameData.GetGDPR_Analytics() + ", ads " + GameData.GetGDPR_ADS());
+        Print("GDPR", "EU user " + GameData.GetGDPR_EUUser() + ", analytics " + GameData.GetGDPR_Analytics() + ", ads " + GameData.GetGDPR_ADS());
 
-        GameData.OnExpUpdate = (exp, from) => Print(6, "OnExpUpdate heard " + exp);
+        GameData.OnExpUpdate = (exp, from) => Print("Exp", "OnExpUpdate heard " + exp);
         GameData.AddPlayerExp(100, Vector3.zero);
-        Print(6, GameData.GetPlayerName() + " is level " + GameData.GetPlayerLv() + " with " + GameData.GetPlayerExp() + " exp, data version " + GameData.GetDataVersion());
+        Print("Exp", GameData.GetPlayerName() + " is level " + GameData.GetPlayerLv() + " with " + GameData.GetPlayerExp() + " exp, data version " + GameData.GetDataVersion());
 
-        GameData.OnCoinUpdate = (coin, from) => Print(7, "OnCoinUpdate heard " + coin);
+        GameData.OnCoinUpdate = (coin, from) => Print("Coins", "OnCoinUpdate heard " + coin);
         GameData.SetCoin(50, null);
         GameData.SetNoAds(false);
-        Print(7, "coins " + GameData.GetCoin() + ", no ads " + GameData.GetNoAds());
+        Print("Coins", "coins " + GameData.GetCoin() + ", no ads " + GameData.GetNoAds());
 
         Social.localUser.authenticated = true;
         int best = GameData.GetScoreBest() + 10;
-        Print(8, "best " + best + " kept: " + GameData.SetScoreBest(best) + ", again: " + GameData.SetScoreBest(best));
+        Print("Best score", "best " + best + " kept: " + GameData.SetScoreBest(best) + ", again: " + GameData.SetScoreBest(best));
 
         GameData.SetLogin();
         GameData.SetLogin();
-        Print(9, "login days " + GameData.GetLoginDays() + ", mission " + SkinManager.Instance.GetMissionValue(ESkinUnlockType.Mission_LoginDays));
+        Print("Login", "login days " + GameData.GetLoginDays() + ", mission " + SkinManager.Instance.GetMissionValue(ESkinUnlockType.Mission_LoginDays));
 
         GameData.AddTotalPlayTimes();
         GameData.AddMTBackgroundPlay();
         GameData.AddTotalTournament();
         GameData.SetLastPlay(1, 2);
-        Print(10, "plays " + GameData.GetTotalPlayTimes() + ", background plays " + GameData.GetMTBackgroundPlay() + ", tournaments " + GameData.GetTotalTournament() + ", vibrate " + GameData.GetVibrate());
+        Print("Counters", "plays " + GameData.GetTotalPlayTimes() + ", background plays " + GameData.GetMTBackgroundPlay() + ", tournaments " + GameData.GetTotalTournament() + ", vibrate " + GameData.GetVibrate());
 
         GameData.SetSkinOwn("{\"Keys\":[\"Fish_Shark\"]}");
-        Print(11, "skin in use " + GameData.GetSkinUse() + ", owned " + GameData.GetSkinOwn() + ", data version " + GameData.GetDataVersion());
+        Print("Skins", "skin in use " + GameData.GetSkinUse() + ", owned " + GameData.GetSkinOwn() + ", data version " + GameData.GetDataVersion());
 
         GameData.InitABType();
-        Print(12, "A/B version " + GameData.Version_ABTest);
+        Print("A/B test", "A/B version " + GameData.Version_ABTest);
 
         ShopSkinItem own = MakeShopItem(SkinSetting.Instance.DefaultSkin);
         ShopSkinItem coin = MakeShopItem(new SkinConfig { Key = "Fish_Whale", Price = 200, ShopType = ESkinShopType.Coin });
         own.ButtonEvent_Select();
         coin.ButtonEvent_Select();
-        Print(15, "default skin locked " + own.IsLock + ", selected " + own.IsSelect + ", state " + own.Label_State.text);
-        Print(15, "coin skin locked " + coin.IsLock + ", selected " + coin.IsSelect + ", price " + coin.Label_Price.text + " in " + coin.Label_Price.color);
+        Print("Shop", "default skin locked " + own.IsLock + ", selected " + own.IsSelect + ", state " + own.Label_State.text);
+        Print("Shop", "coin skin locked " + coin.IsLock + ", selected " + coin.IsSelect + ", price " + coin.Label_Price.text + " in " + coin.Label_Price.color);
     }
 
     /// <summary>Builds a shop item as its prefab would be, and inits it with the skin.</summary>
@@ -131,8 +131,8 @@ public static class Program
         Thread.Sleep(50);
     }
 
-    private static void Print(int job, string result)
+    private static void Print(string subject, string result)
     {
-        Console.WriteLine("== " + job + ". " + result);
+        Console.WriteLine("== " + subject + ": " + result);
     }
 }
